@@ -125,6 +125,16 @@ public class CoinDumper : MonoBehaviour
 
 	public void KillCoins()
 	{
+		StopCoins ();
+		StopSounds ();
+		foreach (GameObject go in obList) {
+			go.GetComponent<CheapPhysics> ().act = false;
+			PutCoin (go);
+		}
+		obList.Clear ();
+		if (coinCamera) {
+			coinCamera.enabled = false;
+		}
 	}
 
 	private void Start ()

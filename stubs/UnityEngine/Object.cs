@@ -39,10 +39,10 @@ namespace UnityEngine
 		{
 			GameObject copy = new GameObject(go.name) { activeSelf = go.activeSelf };
 			Transform t = copy.transform;
+			t.parent = parent;
 			t.localPosition = go.transform.localPosition;
 			t.localScale = go.transform.localScale;
 			t.rotation = go.transform.rotation;
-			t.parent = parent;
 			foreach (Component c in go.components.Skip(1)) copy.components.Add(c.Clone(copy));
 			foreach (Transform child in go.transform.children) Copy(child.gameObject, t);
 			return copy;
@@ -159,13 +159,17 @@ namespace UnityEngine
 		public Vector3 localScale = Vector3.one;
 		public Quaternion rotation = Quaternion.identity;
 
+		/// <summary>Setting it keeps the world position and scale, as in Unity.</summary>
 		public Transform parent
 		{
 			get { return parentT; }
 			set {
+				Vector3 p = position, s = lossyScale;
 				if (parentT != null) parentT.children.Remove(this);
 				parentT = value;
 				if (value != null) value.children.Add(this);
+				position = p;
+				localScale = Divide(s, value == null ? Vector3.one : value.lossyScale);
 			}
 		}
 
@@ -178,12 +182,10 @@ namespace UnityEngine
 		public Vector3 position
 		{
 			get { return parent == null ? localPosition : parent.position + Vector3.Scale(parent.lossyScale, localPosition); }
-			set {
-				Vector3 s = parent == null ? Vector3.one : parent.lossyScale;
-				Vector3 d = parent == null ? value : value - parent.position;
-				localPosition = new Vector3(d.x / s.x, d.y / s.y, d.z / s.z);
-			}
+			set { localPosition = parent == null ? value : Divide(value - parent.position, parent.lossyScale); }
 		}
+
+		static Vector3 Divide(Vector3 a, Vector3 b) { return new Vector3(a.x / b.x, a.y / b.y, a.z / b.z); }
 	}
 
 	public class Behaviour : Component

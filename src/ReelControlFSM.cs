@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Spins one game's reels. ConfigMath hands it the reel strips at Awake.
+/// One game's reel controller; here it holds only the reel strips that ConfigMath hands it at Awake.
 /// </summary>
 public class ReelControlFSM : MonoBehaviour
 {

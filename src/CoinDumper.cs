@@ -235,10 +235,10 @@ public class CoinDumper : MonoBehaviour
 				obList.Remove (go);
 				PutCoin (go);
 			}
-			// The camera is switched off only once the last coin is gone and no dump is pending.
-			if (obList.Count == 0 && dumpTime <= 0.0 && coinCamera) {
-				coinCamera.enabled = false;
-			}
+		}
+		// The camera is switched off only once the last coin is gone and no dump is pending.
+		if (obList.Count == 0 && dumpTime <= 0.0 && coinCamera) {
+			coinCamera.enabled = false;
 		}
 	}
 }

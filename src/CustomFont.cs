@@ -120,13 +120,10 @@ public class CustomFont : MonoBehaviour
 		foreach( SpriteGameObject sg in sgArr ) {
 			sg.Visible = vis;
 		}
-		// Renderers are switched only when sprite glyphs exist. Mesh-glyph strings are left as
-		// they are.
-		if( sgArr.Length > 0 ) {
-			Renderer[] rndrArr = numGo.GetComponentsInChildren<Renderer>();
-			foreach( Renderer rndr in rndrArr ) {
-				rndr.enabled = vis;
-			}
+		// Renderers are switched for sprite and mesh glyphs alike.
+		Renderer[] rndrArr = numGo.GetComponentsInChildren<Renderer>();
+		foreach( Renderer rndr in rndrArr ) {
+			rndr.enabled = vis;
 		}
 	}
 	
@@ -234,8 +231,8 @@ public class CustomFont : MonoBehaviour
 		break;
 		case EFontAlign.efa_top_down:
 		{
-			// This indexes the first glyph, so an empty string throws here.
-			float xMove = -(retSgList[0].width/2.0f) ;  //works for 'sane' fonts.
+			// Centres on the first glyph. An empty string gives 0 instead of indexing past the end.
+			float xMove = retSgList.Count == 0 ? 0.0f : -(retSgList[0].width/2.0f) ;  //works for 'sane' fonts.
 			float yOff = 0.0f;
 			
 			xMove *= scaler.x;
@@ -269,7 +266,7 @@ public class CustomFont : MonoBehaviour
 		//Get the size of the whole string for centering
 		foreach( char c in str )
 		{
-			// Chars with no mapped glyph are skipped, but str.Length below still counts them.
+			// Chars with no mapped glyph are skipped, and the centring below counts only the placed glyphs.
 			if( glyphNameToGODesc.ContainsKey( c ) )
 			{
 				float cw = glyphNameToGODesc[ c ].width * scaler.x;
@@ -300,7 +297,7 @@ public class CustomFont : MonoBehaviour
 		case EFontAlign.efa_center:
 		{
 			float xMove = -(width/2.0f);
-			float yMove = str.Length == 0 ? 0.0f : ((float)height/(float)str.Length)*0.5f;
+			float yMove = retSgList.Count == 0 ? 0.0f : ((float)height/(float)retSgList.Count)*0.5f;
 			
 			int idx = 0;
 			foreach( GameObject go in retSgList )

@@ -83,11 +83,17 @@ public class DialogPopupMgr : MonoBehaviour
 		for(;;) {
 			yield return new WaitForSeconds( 0.25f );
 			
-			//kill expired dialogs
-			while( dialogStack.Count > 0 && Time.time > dialogStack.Peek().timeToKill )
+			//kill expired dialogs, wherever they stand in the stack; the rest keep their order
+			DialogPopup[] dialogs = dialogStack.ToArray();
+			dialogStack.Clear();
+			for( int i = dialogs.Length - 1; i >= 0; --i )
 			{
-				DialogPopup dp = dialogStack.Pop();
-				dp.Destroy();
+				DialogPopup dp = dialogs[i];
+				if( Time.time > dp.timeToKill ) {
+					dp.Destroy();
+				} else {
+					dialogStack.Push( dp );
+				}
 			}
 			
 			//break out of here if there is no dialogs left

@@ -83,7 +83,7 @@ public class ButtonAndPopupTests
 	}
 
 	[Fact]
-	public void PopupsStackAndGoNewestFirstOnceTimedOut()
+	public void PopupsStackAndGoOnceTimedOut()
 	{
 		Stage.Clear();
 		DialogPopupMgr mgr = Stage.Inactive<DialogPopupMgr>( "popups" );
@@ -113,7 +113,7 @@ public class ButtonAndPopupTests
 		while( Time.time - start < 0.75f ) {
 			Player.Frame( dt );
 		}
-		Assert.Equal( 4, UnityEngine.Object.FindObjectsOfType<TextMesh>().Length );
+		Assert.Equal( new[] { "second", "second" }, UnityEngine.Object.FindObjectsOfType<TextMesh>().Select( t => t.text ) );
 		while( UnityEngine.Object.FindObjectsOfType<TextMesh>().Length > 0 && Time.time - start < 2.0f ) {
 			Player.Frame( dt );
 		}

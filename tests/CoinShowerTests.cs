@@ -113,5 +113,10 @@ public class CoinShowerTests
 		Assert.False( cam.enabled );
 		Frames( 4 );
 		Assert.Empty( Coins );
+
+		dumper.DumpCoins( dt );
+		Frames( 3 );
+		Assert.Empty( Coins );
+		Assert.False( cam.enabled );
 	}
 }

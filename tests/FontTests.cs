@@ -60,6 +60,7 @@ public class FontTests
 		Assert.Equal( -24.0f, column.transform.GetChild( 1 ).localPosition.y );
 
 		Assert.Equal( 0, cf.CreateString( "" ).transform.childCount );
+		Assert.Equal( 0, cf.CreateString( "", 1.0f, CustomFont.EFontAlign.efa_top_down ).transform.childCount );
 
 		cf.DeleteNum( num );
 		Player.Frame( 0.0f );
@@ -82,11 +83,11 @@ public class FontTests
 
 		GameObject str = cf.CreateString( "1 2x" );
 		Assert.Equal( new[] { -11.0f, -2.0f, 9.0f }, Xs( str ) );
-		Assert.Equal( 7.5f, str.transform.GetChild( 0 ).localPosition.y );
+		Assert.Equal( 10.0f, str.transform.GetChild( 0 ).localPosition.y );
 		Renderer[] shown = str.GetComponentsInChildren<Renderer>();
 		Assert.Equal( 2, shown.Length );
 		cf.SetVisibility( str, false );
-		Assert.All( shown, r => Assert.True( r.enabled ) );
+		Assert.All( shown, r => Assert.False( r.enabled ) );
 		Assert.Equal( Xs( str ), Xs( CustomFont.CreateStaticString( cf, "1 2x" ) ) );
 
 		cf.DeleteNum( str );

@@ -139,7 +139,7 @@ public class CustomFont : MonoBehaviour
 	{
 		// For example, '7' gives idx 7. This only holds when numGlyphs is in digit order, and any
 		// non-digit char gives an out-of-range index.
-		int idx = (int) c - (int) unicodeZero;
+		int idx = c - unicodeZero;
 		if( numGlyphs.Length > 0 ) {
 			return numGlyphs[idx].width;
 		}
@@ -216,7 +216,7 @@ public class CustomFont : MonoBehaviour
 			float xMove = -(width/2.0f);
 			// Uses half the mean glyph height. An empty string gives 0 instead of dividing by
 			// zero.
-			float yMove = str.Length == 0 ? 0.0f : ((float)height/((float)str.Length))*0.5f;
+			float yMove = str.Length == 0 ? 0.0f : ((float)height/str.Length)*0.5f;
 			
 			xMove *= scaler.x;
 			yMove *= scaler.y;
@@ -260,7 +260,7 @@ public class CustomFont : MonoBehaviour
 		float width = 0;
 		float height = 0;
 		
-		List<GameObject> retSgList = new List<GameObject>();
+		List<GameObject> retGoList = new List<GameObject>();
 		List<float> widthList = new List<float>();
 
 		//Get the size of the whole string for centering
@@ -275,12 +275,12 @@ public class CustomFont : MonoBehaviour
 				height += glyphGoHeight;
 				
 				GameObject glyphGo = glyphNameToGODesc[ c ].go;
-				GameObject go = glyphGo != null ? Instantiate (glyphNameToGODesc[ c ].go) as GameObject : new GameObject ("space") ;
+				GameObject go = glyphGo != null ? Instantiate (glyphGo) as GameObject : new GameObject ("space") ;
 				if (go.GetComponent<Renderer>() != null) {
 					go.GetComponent<Renderer>().enabled = true;
 				}
 				go.SetActive( true );
-				retSgList.Add( go );
+				retGoList.Add( go );
 				go.transform.parent = retNumGo.transform;
 				go.transform.localPosition = Vector3.zero;
 
@@ -297,10 +297,10 @@ public class CustomFont : MonoBehaviour
 		case EFontAlign.efa_center:
 		{
 			float xMove = -(width/2.0f);
-			float yMove = retSgList.Count == 0 ? 0.0f : ((float)height/(float)retSgList.Count)*0.5f;
+			float yMove = retGoList.Count == 0 ? 0.0f : (height/retGoList.Count)*0.5f;
 			
 			int idx = 0;
-			foreach( GameObject go in retSgList )
+			foreach( GameObject go in retGoList )
 			{
 				// Mesh glyphs are placed by their centre. For example, widths 10 and 10 give a
 				// total of 20, so the centres land at -5 and +5.
@@ -317,11 +317,11 @@ public class CustomFont : MonoBehaviour
 			float yOff = 0.0f;
 			
 			xMove *= scaler.x;
-			foreach( GameObject go in retSgList )
+			foreach( GameObject go in retGoList )
 			{
 				go.transform.localPosition = new Vector3(xMove, yOff, 0.0f);
 				go.transform.localScale = scaler; 
-				yOff -= (float) ( glyphGoHeight * scaler.y );
+				yOff -= glyphGoHeight * scaler.y;
 			}
 		}//case
 		break;

@@ -190,7 +190,7 @@ public class CoinDumper : MonoBehaviour
 						float max = 0.0f;
 						GetRangeX( out min, out max );
 
-						Vector3 starPos = pos + new Vector3 (
+						Vector3 startPos = pos + new Vector3 (
 							UnityEngine.Random.Range( min, max ),
 							UnityEngine.Random.Range( -range.y, range.y ), 
 							GetZ()
@@ -198,7 +198,7 @@ public class CoinDumper : MonoBehaviour
 
 						GameObject go = GetCoin();
 						CheapPhysics cp = go.GetComponent<CheapPhysics> ();
-						cp.SetPos (starPos);
+						cp.SetPos (startPos);
 						Vector3 rotAxis = new Vector3 (
 							UnityEngine.Random.Range (-10.0f, 10.0f), 
 							UnityEngine.Random.Range (-10.0f, 10.0f),

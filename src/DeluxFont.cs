@@ -16,7 +16,7 @@ public class DeluxFont : MonoBehaviour
 	void Awake ()
 	{
 		MeshRenderer mr = textMesh.GetComponent<MeshRenderer>();
-		shadowMeshGO = new GameObject( "shadow:" + base.gameObject.name );
+		shadowMeshGO = new GameObject( "shadow:" + gameObject.name );
 		shadowMesh = shadowMeshGO.AddComponent<TextMesh>();
 		MeshRenderer smr = shadowMeshGO.GetComponent<MeshRenderer>();
 		shadowMeshGO.transform.parent = textMesh.transform;
